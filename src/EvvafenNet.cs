@@ -66,6 +66,7 @@ namespace EvvafenNet
 				{
 					return;
 				}
+				NetChat.Instance.Disconnect();
 				ActionResult response = gameAction.GetResponseData();
 				UserManager user = UserManager.Instance;
 				user.UserId = (long)response["UserId"];
@@ -89,7 +90,6 @@ namespace EvvafenNet
 
 		public void Connect()
 		{
-			Disconnect();
 			GameAction.Send( 9202, new ActionParam(), false, null );
 			connected = true;
 		}

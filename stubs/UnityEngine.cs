@@ -1,7 +1,6 @@
 /*
- * Stand-in for the Unity engine: a scene of objects and components held in memory, with only the
- * members that the game's scripts call. Resources.Load reads files under the output's Resources/;
- * a ".prefab" file there is a plain layout text, one line an object:
+ * Stand-in for the Unity engine: a scene held in memory. Resources.Load reads files under the
+ * output's Resources/; a ".prefab" file is a plain layout text, one line an object:
  *   path/of/object;Component Component;field=value;field=value
  * The first line is the root. "active=0" leaves the object inactive, and the root's public
  * component fields are bound to the objects of the same name, as the prefab would set them.
@@ -247,7 +246,6 @@ namespace UnityEngine
 
 		public static bool HasKey( string key ) { return prefs.ContainsKey( key ); }
 		public static int GetInt( string key, int defaultValue = 0 ) { return prefs.TryGetValue( key, out object v ) ? (int)v : defaultValue; }
-		public static float GetFloat( string key, float defaultValue = 0 ) { return prefs.TryGetValue( key, out object v ) ? (float)v : defaultValue; }
 		public static string GetString( string key, string defaultValue = "" ) { return prefs.TryGetValue( key, out object v ) ? (string)v : defaultValue; }
 		public static void SetInt( string key, int value ) { prefs[key] = value; }
 		public static void SetFloat( string key, float value ) { prefs[key] = value; }
