@@ -58,7 +58,7 @@ public class UI_Master : MonoBehaviour
 	public void Search()
 	{
 		// Cleared before the empty check, so an empty nickname also leaves the other actions
-		// blocked until a new search gets a response.
+		// blocked until a new search succeeds.
 		searchSuccess = false;
 		userNick = input_nick.value;
 		
@@ -82,13 +82,13 @@ public class UI_Master : MonoBehaviour
 	public void Search_CB( eNetReceiveType type, GameAction gameAction )
 	{
 		
-		searchSuccess = true;
 		ActionResult response = gameAction.GetResponseData();
 		int resultCode = (int)response["resultCode"];
 		if( (int)resultCode != 0 )
 		{
 			return;			
 		}
+		searchSuccess = true;
 		
 		string strInfo = string.Empty;
 		

@@ -95,17 +95,16 @@ public class MasterTests : Screens
 	}
 
 	[Fact]
-	public void EmptyMessageAndUnknownNicknameAreShown()
+	public void EmptyMessageIsShownAndUnknownNicknameBlocksActions()
 	{
-		Search( "Nobody" );
-		Assert.Equal( "", master.userInfo.text );
+		Search( "Hero" );
 		master.input_msg.value = "";
 		master.Block();
 		Assert.Equal( "Fill message please.", Popup() );
 		Yes();
+		Search( "Nobody" );
 		master.input_msg.value = "bye";
 		master.Kick();
-		Yes();
-		Assert.Equal( "Unknown nickname.", Popup() );
+		Assert.Null( Popup() );
 	}
 }
