@@ -84,7 +84,7 @@ public class UI_Master : MonoBehaviour
 		
 		ActionResult response = gameAction.GetResponseData();
 		int resultCode = (int)response["resultCode"];
-		if( (int)resultCode != 0 )
+		if( resultCode != 0 )
 		{
 			return;			
 		}
@@ -98,7 +98,7 @@ public class UI_Master : MonoBehaviour
 		strInfo += "PvpPoint : " + response["PvpPoint"] + "\n";
 		strInfo += "LoginDate : " + NetTimeUtil.TimeFromTimestamp( (long)response["LoginDate"] ) + "\n";
 		
-		// 3. LocalString에서 Key String을 추출한다.
+		// LocalString에서 Key String을 추출한다.
 		strInfo += "Main Character : " + Localization.Get( "knight_name_" + response["KnightJobType"] );
 		strInfo += "  ";	
 		strInfo += "Lv : " + response["KnightLevel"];
