@@ -32,14 +32,14 @@ public class UI_Option : MonoBehaviour
         float bgmVolume = Crypto.GetPrefsFloat("volume_bgm", 0.5f);
 		float sfxVolume = Crypto.GetPrefsFloat("volume_sfx", 0.5f);
 		float voiceVolume = Crypto.GetPrefsFloat("volume_voice", 0.5f);	// voiceVolume 초기값.
-		float controlVolume = Crypto.GetPrefsFloat("controlSensitivity", 0.5f);	// 컨트롤 초기값.	
+		float controlSensitivity = Crypto.GetPrefsFloat("controlSensitivity", 0.5f);	// 컨트롤 초기값.	
 		int showDamage = Crypto.GetPrefsInt("show_damage", 0);			// 공격데미지 표시여부
         
 		// 바인드
 		myTransform.Find("bgm/Slider").GetComponent<UISlider>().value = bgmVolume;
 		myTransform.Find("sfx/Slider").GetComponent<UISlider>().value = sfxVolume;
 		myTransform.Find("voice/Slider").GetComponent<UISlider>().value = voiceVolume;
-		myTransform.Find("control/Slider").GetComponent<UISlider>().value = controlVolume;
+		myTransform.Find("control/Slider").GetComponent<UISlider>().value = controlSensitivity;
 		myTransform.Find("set_stage/damage/Toggle").GetComponent<UIToggle>().value = (showDamage > 0) ? true : false;
 		
 	
@@ -144,9 +144,9 @@ public class UI_Option : MonoBehaviour
 	/// </summary>
 	public void ControlSensitivity()
 	{
-		float controlVolume = UIProgressBar.current.value;
-		Crypto.SetPrefsFloat("controlSensitivity", controlVolume);		
-		GameObject.FindWithTag("Player").SendMessage( "SetControlSensitivity", controlVolume, SendMessageOptions.DontRequireReceiver );	// 값 조정.		
+		float controlSensitivity = UIProgressBar.current.value;
+		Crypto.SetPrefsFloat("controlSensitivity", controlSensitivity);		
+		GameObject.FindWithTag("Player").SendMessage( "SetControlSensitivity", controlSensitivity, SendMessageOptions.DontRequireReceiver );	// 값 조정.		
 	}	
 	/// <summary>
 	/// Stored as 1 or 0 because the prefs hold an int, and Awake treats any value above 0 as on.
@@ -268,8 +268,8 @@ public class UI_Option : MonoBehaviour
 		popup_account.Find("user Info/bt_userNum/num").GetComponent<UILabel>().text = userNo;
 		
 		string strSetup = GameManager.Instance.GetResourceText( "Script/GameSetup" );
-		JsonData jasonSetup = JsonMapper.ToObject( strSetup );
-		string version = jasonSetup["Version"].ToString();
+		JsonData jsonSetup = JsonMapper.ToObject( strSetup );
+		string version = jsonSetup["Version"].ToString();
 		popup_account.Find("user Info/num_version").GetComponent<UILabel>().text = version;
 
 		// On the China server, every link button except bt_zplay is hidden. Korea shows both terms
@@ -588,14 +588,14 @@ public class UI_Option : MonoBehaviour
 	public void CrossHairToggle()
 	{
 		
-		bool pushToggle = UIToggle.current.value;
-		int on = ( pushToggle == true ) ? 1 : 0;
+		bool crossHairToggle = UIToggle.current.value;
+		int on = ( crossHairToggle == true ) ? 1 : 0;
 
 		// Awake reads this key to set the stage crosshair toggle, and the bullet manager receives
 		// the same on/off value.
 		UnityEngine.PlayerPrefs.SetInt( "crossHair", on);
 
-		GameObject.FindWithTag("bulletManager").SendMessage( "BulletShadowOn", pushToggle, SendMessageOptions.DontRequireReceiver );
+		GameObject.FindWithTag("bulletManager").SendMessage( "BulletShadowOn", crossHairToggle, SendMessageOptions.DontRequireReceiver );
 	}		
 
 	/// <summary>
