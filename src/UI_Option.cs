@@ -40,7 +40,7 @@ public class UI_Option : MonoBehaviour
 		myTransform.Find("sfx/Slider").GetComponent<UISlider>().value = sfxVolume;
 		myTransform.Find("voice/Slider").GetComponent<UISlider>().value = voiceVolume;
 		myTransform.Find("control/Slider").GetComponent<UISlider>().value = controlSensitivity;
-		myTransform.Find("set_stage/damage/Toggle").GetComponent<UIToggle>().value = (showDamage > 0) ? true : false;
+		myTransform.Find("set_stage/damage/Toggle").GetComponent<UIToggle>().value = (showDamage > 0);
 		
 	
 		// Crosshair and push settings come from plain PlayerPrefs with a default of 0, so both
@@ -62,13 +62,13 @@ public class UI_Option : MonoBehaviour
             setHouse.Find("bt_coupon").gameObject.SetActive(true);
             setHouse.Find("bt_userInfo").localPosition = new Vector3(-125, 120, 0);
             
-            setHouse.Find("pushAlarm/Toggle").GetComponent<UIToggle>().value = (pushOn > 0) ? true : false;
+            setHouse.Find("pushAlarm/Toggle").GetComponent<UIToggle>().value = (pushOn > 0);
         }
         else if (SceneManager.Instance.IsGame())
         {
             setStage.gameObject.SetActive(true);
             setHouse.gameObject.SetActive(false);
-            myTransform.Find("set_stage/crossHair/Toggle").GetComponent<UIToggle>().value = (crossHairOn > 0) ? true : false;
+            myTransform.Find("set_stage/crossHair/Toggle").GetComponent<UIToggle>().value = (crossHairOn > 0);
         }
 
 		string languageKey = GameManager.Instance.RefreshLanguageIcon();
@@ -260,8 +260,7 @@ public class UI_Option : MonoBehaviour
 		Transform set_link = popup_account.Find("set_link");
 		Transform set_logout = popup_account.Find("set_logOut");
 	
-		string userNo = string.Empty;
-		userNo = UserManager.Instance.UserId.ToString();		
+		string userNo = UserManager.Instance.UserId.ToString();		
 		
 		popup_account.Find("bt_contactCS2").gameObject.SetActive( false );
 		popup_account.Find("bt_LogOut").gameObject.SetActive( true );
@@ -459,7 +458,7 @@ public class UI_Option : MonoBehaviour
 		myTransform.Find("set_popup_contact").gameObject.SetActive( true );
 		
 		Transform set_popup_contact = myTransform.Find("set_popup_contact");
-		set_popup_contact.transform.Find("txt_url").gameObject.SetActive( true );
+		set_popup_contact.Find("txt_url").gameObject.SetActive( true );
 		
 	}
 		
